@@ -4,6 +4,7 @@ using System.Collections.Generic;
 public class SkillzDelegate : MonoBehaviour {
 		public void startGame(Dictionary<string, string> matchRules)
 		{
+			Application.LoadLevel("scigalka lm");
 		}
 
 		// This is an example receiver function for receiving messages from Skillz.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sparrow;
+using static Sparrow;
 using System.Xml.Linq;
 using SparrowConfig;
 

@@ -1,0 +1,42 @@
+using System.Linq;
+using Xunit;
+
+public class HelperTests
+{
+	[Fact]
+	public void DotStringPutsADotBeforeEachThousand ()
+	{
+		Assert.Equal("0", DotString.Convert(0));
+		Assert.Equal("999", DotString.Convert(999));
+		Assert.Equal("1.000", DotString.Convert(1000));
+		Assert.Equal("1.234.567", DotString.Convert(1234567));
+	}
+
+	[Fact]
+	public void ModOfNegativesIsNonNegative ()
+	{
+		Assert.Equal(2, GnatMisc.mod(-1, 3));
+		Assert.Equal(0, GnatMisc.mod(-3, 3));
+		Assert.Equal(1, GnatMisc.mod(4, 3));
+	}
+
+	[Fact]
+	public void NextExcludingNeverGivesTheExcludedValues ()
+	{
+		for (int i = 0; i < 200; i++)
+		{
+			int one = GnatMisc.random.NextExcluding(4, 2);
+			Assert.InRange(one, 0, 3);
+			Assert.NotEqual(2, one);
+			int many = GnatMisc.random.NextExcluding(5, new[] { 3, 0 });
+			Assert.Contains(many, new[] { 1, 2, 4 });
+		}
+	}
+
+	[Fact]
+	public void RandomPermutationKeepsTheElements ()
+	{
+		int[] values = { 5, 1, 4, 1, 3 };
+		Assert.Equal(values.OrderBy(v => v), GnatMisc.RandomPermutation(values).OrderBy(v => v));
+	}
+}

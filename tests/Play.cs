@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game as the example does: its scenes, its commands, one engine for all tests, saved data
+/// in a fresh folder. Returns what the commands printed.
+/// </summary>
+public static class Play
+{
+	static bool started;
+
+	public static string Run (params string[] commands)
+	{
+		if (!started)
+		{
+			Environment.SetEnvironmentVariable("BUSRACE_DATA", Path.Combine(Path.GetTempPath(), "busrace-tests-" + Guid.NewGuid().ToString("N")));
+			Scenes.Register();
+			started = true;
+		}
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands) Commands.Run(command);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	/// <summary>Loads the race with the intro over, the bus in lane 2 and full HP.</summary>
+	public static GameManager Race ()
+	{
+		Run("load scigalka lm", "frames 5");
+		return SingletonBehaviour<GameManager>.instance;
+	}
+
+	/// <summary>Loads the menu at its main screen (as at the first start), or at the summary.</summary>
+	public static MainMenuManager Menu (bool summary = false)
+	{
+		EventDispatcherMainMenu.summary = summary ? 1 : 0;
+		Run("load menju", "seconds 1");
+		return MainMenuManager.instance;
+	}
+
+	public static GameObject Find (string name)
+	{
+		return EngineHost.Objects.First(g => g.name == name);
+	}
+
+	public static T Find<T> (string name)
+	{
+		return Find(name).GetComponent<T>();
+	}
+}
