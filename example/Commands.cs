@@ -55,6 +55,11 @@ public static class Commands
 		}
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		Vector3 point = Camera.main.WorldToScreenPoint(box != null ? go.transform.position + box.center : go.transform.position);
+		if (point.z <= 0f || point.x < 0f || point.x >= Screen.width || point.y < 0f || point.y >= Screen.height)
+		{
+			Console.WriteLine("not on the screen: " + name);
+			return;
+		}
 		Vector2 position = new Vector2(point.x, point.y);
 		EngineHost.SetTouches(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
 		Frames(1);

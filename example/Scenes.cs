@@ -329,7 +329,7 @@ public static class Scenes
 		game.playerCarBehaviour = bus.GetComponent<CarBehaviour>();
 		game.playerTransform = bus.transform;
 		game.coinTruckBehaviour = truck;
-		Add<MobManager>(Obj("MobManager", Vector3.zero)).coinTruckDistance = 12f;
+		Add<MobManager>(Obj("MobManager", Vector3.zero)).coinTruckDistance = 4f;
 
 		Road();
 
@@ -376,7 +376,7 @@ public static class Scenes
 
 	static void Hud ()
 	{
-		GameObject hud = Obj("HUD", Vector3.zero);
+		GameObject hud = Obj("GUIController", Vector3.zero);
 		GUIController gui = Add<GUIController>(hud);
 		gui.panelInGame = Obj("PanelInGame", Vector3.zero, hud.transform);
 		gui.panelPause = Obj("PanelPause", Vector3.zero, hud.transform);

@@ -28,12 +28,13 @@ public class GUIController : SingletonBehaviour<GUIController> {
 	
 	/// <summary>
 	/// Zeroes the last score and flags the game as aborted before loading the menu, so a
-	/// multiplayer match is reported as aborted.
+	/// multiplayer match is reported as aborted. Time runs again, as the menu needs it.
 	/// </summary>
 	public void MainMenu() {
 		PlayerPreferences.lastScore = 0;
 		STARTGAME.GameAborted = true;
 		LoopedEnviroment.loop = 1f;
+		Time.timeScale = 1;
 		Application.LoadLevel("menju");
 	}
 		
