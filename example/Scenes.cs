@@ -227,6 +227,9 @@ public static class Scenes
 		cameraManager.summaryScreenId = 3;
 		Add<KleszczInputManager>(cameraObject).layermask = -1;
 
+		GameObject crowd = Obj("Crowd", Vector3.zero);
+		Add<AudioSource>(crowd).loop = true;
+		Add<FadeIn>(crowd);
 		Add<EventDispatcherMainMenu>(Obj("EventDispatcherMainMenu", Vector3.zero));
 		MainMenuManager menu = Add<MainMenuManager>(Obj("MainMenuManager", Vector3.zero));
 		menu.StartPoint = screens[0].gameObject;
@@ -242,9 +245,6 @@ public static class Scenes
 		foreach (CarAddonsEnemy rival in rivals.carAddons) rival.gameObject.SetActive(false);
 		Add<EpicBeatManager>(Obj("EpicBeatManager", Vector3.zero)).enabled = false;
 
-		GameObject crowd = Obj("Crowd", Vector3.zero);
-		Add<AudioSource>(crowd).loop = true;
-		Add<FadeIn>(crowd);
 		GameObject stadium = Obj("Stadium", Vector3.zero);
 		Add<AudioSource>(stadium).playOnAwake = false;
 		Add<StadiumSounds>(stadium);
