@@ -40,3 +40,26 @@ public class HelperTests
 		Assert.Equal(values.OrderBy(v => v), GnatMisc.RandomPermutation(values).OrderBy(v => v));
 	}
 }
+
+public class EngineJoinTests
+{
+	[Fact]
+	public void J31SingletonsAndFindersSeeTheCurrentScene ()
+	{
+		GameManager first = Play.Race();
+		Assert.Same(first, GameManager.instance);
+		Assert.Same(first, first.FindObjectOfType<GameManager>());
+		Assert.Equal(4, first.FindObjectsOfType<WheelBehaviour>().Length);
+		GameManager second = Play.Race();
+		Assert.NotSame(first, second);
+		Assert.Same(second, GameManager.instance);
+	}
+
+	[Fact]
+	public void J32DebugCarGizmosAreLeftToTheEditor ()
+	{
+		string bus = Play.Race().playerTransform.name;
+		Assert.DoesNotContain("Exception", Play.Run("seconds 1"));
+		Assert.DoesNotContain("Exception", Play.Run("send " + bus + " OnDrawGizmos"));
+	}
+}
