@@ -12,16 +12,16 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-	static bool started;
+	/// <summary>Before any test touches saved data, it is pointed at a fresh folder.</summary>
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Start ()
+	{
+		Environment.SetEnvironmentVariable("BUSRACE_DATA", Path.Combine(Path.GetTempPath(), "busrace-tests-" + Guid.NewGuid().ToString("N")));
+		Scenes.Register();
+	}
 
 	public static string Run (params string[] commands)
 	{
-		if (!started)
-		{
-			Environment.SetEnvironmentVariable("BUSRACE_DATA", Path.Combine(Path.GetTempPath(), "busrace-tests-" + Guid.NewGuid().ToString("N")));
-			Scenes.Register();
-			started = true;
-		}
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);

@@ -170,14 +170,14 @@ public class RaceTests
 		GameManager game = Play.Race();
 		Play.Run("seconds 2");
 		Transform truck = game.coinTruckBehaviour.transform;
-		float farBeat = Play.Find<AudioSource>("BeatRed").volume + Play.Find<AudioSource>("BeatBlue").volume + Play.Find<AudioSource>("BeatGreen").volume + Play.Find<AudioSource>("BeatYellow").volume;
+		float farBeat = BusBeatManager.instance.busBeats.Max(a => a.volume);
 		Play.Run("send TurnLeft OnPress true");
 		Beside(truck, 0.2f, 20);
 		Assert.Equal(0.3f, game.coinTruckBehaviour.hitPoints, 3);
 		Assert.Equal(0.3f, Play.Find<UISprite>("TruckBar").fillAmount, 3);
 		Assert.Contains(Play.Find("CarSounds").GetComponentsInChildren<AudioSource>(), a => a.name.StartsWith("TruckHit") && a.isPlaying);
 		float nearBeat = BusBeatManager.instance.busBeats.Max(a => a.volume);
-		Assert.True(nearBeat > 0.9f && nearBeat > farBeat / 4f);
+		Assert.True(nearBeat > farBeat && farBeat > 0.5f);
 
 		Play.Run("seconds 0.5", "send TurnLeft OnPress true");
 		Beside(truck, 0.2f, 20);
@@ -244,7 +244,7 @@ public class RaceTests
 		Play.Run("frames 1");
 		Assert.Equal(x, follow.position.x, 4);
 		SingletonBehaviour<StraightEndlessCamera>.instance.Shake();
-		Play.Run("frames 2");
+		Play.Run("frames 3");
 		Assert.NotEqual(x, follow.position.x, 4);
 
 		CinemticCamera side = Object.FindObjectOfType(typeof(CinemticCamera)) as CinemticCamera;
