@@ -206,7 +206,7 @@ public class SdkTests
 	}
 
 	[Fact]
-	public void J26VunglePromptsRewardsOncePerViewAndStaysOffOnAmazonAndNokia ()
+	public void J26VunglePromptsRewardsOncePerViewAndStaysOffOnNokia ()
 	{
 		Play.Run("load empty");
 		Assert.True(Ad(SfAd.AdType.Video, SfAd.Rewards.None, SfAd.CustomRewards.VC).invalid);
@@ -224,8 +224,8 @@ public class SdkTests
 		Play.Run("frames 1", "click Yes");
 		Assert.Equal(goods + 2, Sparrow.GetInstance().VgGetItem("com.sparrow.test.consumable1").GetQuantity());
 
-		Sparrow.GetInstance().androidStore = Sparrow.AndroidStore.Amazon;
-		GameObject config = new GameObject("VungleOnAmazon");
+		Sparrow.GetInstance().androidStore = Sparrow.AndroidStore.NokiaStore;
+		GameObject config = new GameObject("VungleOnNokia");
 		config.AddComponent<SfVungleConfig>();
 		config.SendMessage("SfStart");
 		Play.Run("frames 1");
