@@ -83,7 +83,7 @@ public static class Commands
 		return f.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
-	public static void Show ()
+	static void Show ()
 	{
 		Console.WriteLine("scene: " + EngineHost.CurrentScene);
 		if (MainMenuManager.instance != null) Console.WriteLine("menu: " + MainMenuManager.instance.currentId);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	public static readonly string[] paintNames = { "Red", "Blue", "Green", "Yellow" };
+	static readonly string[] paintNames = { "Red", "Blue", "Green", "Yellow" };
 
 	public static void Register ()
 	{

@@ -6,8 +6,6 @@ public class Skidmarks : MonoBehaviour
 	public int maxMarks = 1024;
 	/// <summary>How many marks are kept now.</summary>
 	public int markCount;
-	/// <summary>How many strips were started.</summary>
-	public int strips;
 
 	struct Mark
 	{
@@ -27,7 +25,6 @@ public class Skidmarks : MonoBehaviour
 		marks[index] = new Mark { pos = pos, normal = normal, intensity = Mathf.Clamp01(intensity), width = width, lastIndex = lastIndex };
 		next = (next + 1) % maxMarks;
 		if (markCount < maxMarks) markCount++;
-		if (lastIndex == -1) strips++;
 		return index;
 	}
 }

@@ -20,10 +20,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Color color = Color.white;
-
 		public Material (string name) { this.name = name; }
-		public Material (Material source) { name = source.name; shader = source.shader; color = source.color; }
+		public Material (Material source) { name = source.name; shader = source.shader; }
 	}
 
 	public class Shader : Object
@@ -46,7 +44,6 @@ namespace UnityEngine
 			}
 			set { shared = value; own = false; }
 		}
-		public Material sharedMaterial { get { return shared; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -79,7 +76,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		public Vector3 velocity = Vector3.zero;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -171,11 +167,10 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Escape }
 
 	public struct ContactPoint
 	{
-		public Vector3 point;
 		public Vector3 normal;
 	}
 
@@ -191,8 +186,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Transform transform { get { return collider.transform; } }
-		public Vector3 point;
-		public float distance;
 	}
 
 	[AttributeUsage(AttributeTargets.All)]

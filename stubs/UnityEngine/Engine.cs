@@ -90,7 +90,7 @@ namespace UnityEngine
 					args = new[] { arg == null || pt.IsInstanceOfType(arg) ? arg : pt.IsEnum ? Enum.Parse(pt, arg.ToString()) : Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
 				}
 				object result = m.Invoke(b, args);
-				if (result is IEnumerator && (name == "Start" || m.ReturnType == typeof(IEnumerator))) StartCoroutine(b, (IEnumerator)result, null);
+				if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result, null);
 				return result;
 			}
 			catch (Exception e)
@@ -270,8 +270,7 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToList())
 			{
 				if (co.done || co.yieldedAt >= now || Object.IsNull(co.owner)) continue;
-				Coroutine inner = co.waiting as Coroutine;
-				if (inner != null ? inner.done && !(co.waiting is WaitForFixedUpdate) : ready(co)) Step(co);
+				if (ready(co)) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done || Object.IsNull(c.owner));
 		}
@@ -279,7 +278,7 @@ namespace UnityEngine
 		static bool WaitsForFrame (Coroutine co)
 		{
 			if (co.waiting is WaitForSeconds) return Time.time >= co.resumeTime;
-			return !(co.waiting is WaitForFixedUpdate || co.waiting is WaitForEndOfFrame || co.waiting is Coroutine) && co.yieldedAt < frameStartPhase;
+			return !(co.waiting is WaitForFixedUpdate || co.waiting is WaitForEndOfFrame) && co.yieldedAt < frameStartPhase;
 		}
 
 		static int frameStartPhase;

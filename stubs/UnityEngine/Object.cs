@@ -74,8 +74,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject () : this("New Game Object") { }
-
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -192,7 +190,7 @@ namespace UnityEngine
 		internal Component ShallowCopy () { return (Component)MemberwiseClone(); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -217,9 +215,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children[i]; }
-		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
 		{

@@ -31,7 +31,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Console.WriteLine(message); }
-		public static void LogWarning (object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError (object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException (Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace); }
 	}
@@ -87,8 +86,6 @@ namespace UnityEngine
 
 		static void Write () { File.WriteAllLines(FilePath, Values.Select(kv => kv.Key + "=" + kv.Value)); }
 
-		public static bool HasKey (string key) { return Values.ContainsKey(key); }
-
 		public static int GetInt (string key, int defaultValue = 0)
 		{
 			string s;
@@ -107,12 +104,6 @@ namespace UnityEngine
 		public static void SetString (string key, string value)
 		{
 			Values[key] = value;
-			Write();
-		}
-
-		public static void DeleteAll ()
-		{
-			Values.Clear();
 			Write();
 		}
 	}
@@ -134,7 +125,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
 		public static Touch[] touches { get { return frameTouches; } }
-		public static int touchCount { get { return frameTouches.Length; } }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains(key); }
 		public static bool GetKey (KeyCode key) { return down.Contains(key); }
 
@@ -221,7 +211,7 @@ namespace UnityEngine
 					}
 					else
 					{
-						Collision collision = new Collision { collider = other, contacts = new[] { new ContactPoint { normal = normal, point = other.worldCenter } } };
+						Collision collision = new Collision { collider = other, contacts = new[] { new ContactPoint { normal = normal } } };
 						body.gameObject.SendMessage(enter ? "OnCollisionEnter" : "OnCollisionStay", collision);
 					}
 				}
@@ -252,7 +242,7 @@ namespace UnityEngine
 				if (miss) continue;
 				nearest = tmin;
 				found = true;
-				hit = new RaycastHit { collider = c, distance = tmin, point = ray.origin + ray.direction * tmin };
+				hit = new RaycastHit { collider = c };
 			}
 			return found;
 		}

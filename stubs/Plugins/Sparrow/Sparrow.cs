@@ -205,8 +205,6 @@ public class SfLibBillerManager
 	{
 		public enum enSfBillerResult { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
 
-		public enSfBillerResult state = enSfBillerResult.CRITICAL_ERROR;
-
 		public abstract bool DoInitialise ();
 		public abstract bool DoInitiatePurchase (SfPurchase item);
 		public abstract bool DoInitiatePurchase (string purchaseId);
@@ -218,7 +216,6 @@ public class SfLibBillerManager
 
 		protected void OnBillerReady (enSfBillerResult result)
 		{
-			state = result;
 			Debug.Log("Sparrow: biller ready " + result);
 		}
 
