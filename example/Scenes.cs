@@ -246,7 +246,9 @@ public static class Scenes
 		Add<EpicBeatManager>(Obj("EpicBeatManager", Vector3.zero)).enabled = false;
 
 		GameObject stadium = Obj("Stadium", Vector3.zero);
-		Add<AudioSource>(stadium).playOnAwake = false;
+		AudioSource stadiumSound = Add<AudioSource>(stadium);
+		stadiumSound.playOnAwake = false;
+		stadiumSound.loop = true;
 		Add<StadiumSounds>(stadium);
 
 		Button<STARTGAME>("StartSinglePlayer", left, screens[0]).mode = STARTGAME.GAME_MODES.SINGLE_PLAYER;
@@ -329,7 +331,7 @@ public static class Scenes
 		game.playerCarBehaviour = bus.GetComponent<CarBehaviour>();
 		game.playerTransform = bus.transform;
 		game.coinTruckBehaviour = truck;
-		Add<MobManager>(Obj("MobManager", Vector3.zero)).coinTruckDistance = 4f;
+		Add<MobManager>(Obj("MobManager", Vector3.zero)).coinTruckDistance = 3f;
 
 		Road();
 
@@ -350,7 +352,10 @@ public static class Scenes
 		Hud();
 	}
 
-	/// <summary>Six road pieces of 20 with traffic and a bomb; lane 2, where the bus starts, is clear.</summary>
+	/// <summary>
+	/// Six road pieces of 20, centred on 0, 20, ... so the bus starts in the middle of the first, with
+	/// traffic and a bomb; lane 2, where the bus starts, is clear.
+	/// </summary>
 	static void Road ()
 	{
 		StraightEndlessGenerator road = Add<StraightEndlessGenerator>(Obj("Road", Vector3.zero));
@@ -360,14 +365,14 @@ public static class Scenes
 			GameObject piece = Obj("RoadPiece" + i, new Vector3(0f, 0f, i * 20f));
 			if (trafficLanes[i] >= 0)
 			{
-				GameObject car = Obj("Traffic" + i, new Vector3(StraightEndlessGenerator.TrackX(trafficLanes[i]), 0f, 10f), piece.transform);
+				GameObject car = Obj("Traffic" + i, new Vector3(StraightEndlessGenerator.TrackX(trafficLanes[i]), 0f, 0f), piece.transform);
 				car.tag = "Obstacle";
 				Box(car, new Vector3(0.6f, 0.6f, 1.4f), new Vector3(0f, 0.3f, 0f));
 			}
 			return piece.transform;
 		}).ToArray();
 
-		GameObject bomb = Obj("Bomb", new Vector3(StraightEndlessGenerator.TrackX(0), 0f, 15f), road.segments[4]);
+		GameObject bomb = Obj("Bomb", new Vector3(StraightEndlessGenerator.TrackX(0), 0f, 5f), road.segments[4]);
 		Add<BombBehaviour>(bomb);
 		Add<Rigidbody>(bomb).isKinematic = true;
 		Box(Obj("barrel", Vector3.zero, bomb.transform), new Vector3(0.4f, 0.4f, 0.4f), new Vector3(0f, 0.2f, 0f));

@@ -147,6 +147,9 @@ public class CameraManager : MonoBehaviour
 			}
 			else
 			{
+				CarInMainMenu.instance.ResetAllCars();
+				CarInMainMenu.instance.Reset();
+				ItemSelector.ResetPrice();
 				MainMenuManager.instance.Back();
 			}
 		}

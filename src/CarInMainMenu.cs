@@ -78,7 +78,7 @@ public class CarInMainMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		currenCar = 0;
+		currenCar = PlayerPreferences.selectedCar;
 		HideAndShow();
 	}
 	

@@ -1,22 +1,34 @@
 using UnityEngine;
 
 /// <summary>
-/// The gold truck: drives ahead on its lane at the game speed, sways when hit and is wrecked once its
-/// hit points are gone.
+/// The gold truck: drives ahead at the game speed on lane 2 or 3, the bus's way, moving across to the
+/// other of them every laneChangeInterval seconds; sways when hit and is wrecked once its hit points
+/// are gone.
 /// </summary>
 public class CoinTruckBehaviour : MonoBehaviour
 {
-	public int currentTrack = 1;
+	/// <summary>The lane it is on or heading for.</summary>
+	public int currentTrack = 2;
+	public float laneChangeInterval = 5f;
 	/// <summary>1 is full.</summary>
 	public float hitPoints = 1f;
 	public int gold = 50;
 
 	float sway;
+	float laneTime, strafeVelocity;
 
 	void FixedUpdate ()
 	{
+		laneTime += Time.fixedDeltaTime;
+		if (laneTime >= laneChangeInterval)
+		{
+			laneTime = 0f;
+			currentTrack = 5 - currentTrack;
+		}
+
+		// Eases across as the bus does at its base strafe speed.
 		Vector3 position = transform.position;
-		position.x = StraightEndlessGenerator.TrackX(currentTrack);
+		position.x = Mathf.SmoothDamp(position.x, StraightEndlessGenerator.TrackX(currentTrack), ref strafeVelocity, 1f / 3.5f);
 		position.z += SingletonBehaviour<GameManager>.instance.speed * Time.fixedDeltaTime;
 		transform.position = position;
 

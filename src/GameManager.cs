@@ -16,7 +16,7 @@ public class GameManager : SingletonBehaviour<GameManager>
 	public CoinTruckBehaviour coinTruckBehaviour;
 	/// <summary>Gold collected this race.</summary>
 	public int coins;
-	/// <summary>Whole units driven.</summary>
+	/// <summary>Whole units driven until HP reaches 0.</summary>
 	public int score;
 
 	float startZ;
@@ -36,7 +36,10 @@ public class GameManager : SingletonBehaviour<GameManager>
 
 	void Update ()
 	{
-		score = (int)(playerTransform.position.z - startZ);
+		if (playerHP != 0)
+		{
+			score = (int)(playerTransform.position.z - startZ);
+		}
 
 		if (playerHP != shownHP)
 		{

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the coin truck coinTruckDistance ahead of the bus and sends the next one, tougher, when it is
-/// wrecked.
+/// Places each coin truck coinTruckDistance ahead of the bus, the first in lane 2 and the next ones
+/// in lanes 3 and 2 by turns, and sends the next one, tougher, when it is wrecked.
 /// </summary>
 public class MobManager : SingletonBehaviour<MobManager>
 {
@@ -31,6 +31,7 @@ public class MobManager : SingletonBehaviour<MobManager>
 	void PlaceTruck ()
 	{
 		GameManager game = SingletonBehaviour<GameManager>.instance;
+		game.coinTruckBehaviour.currentTrack = 2 + (truckNo - 1) % 2;
 		game.coinTruckBehaviour.transform.position = new Vector3(StraightEndlessGenerator.TrackX(game.coinTruckBehaviour.currentTrack), 0f, game.playerTransform.position.z + coinTruckDistance);
 	}
 }

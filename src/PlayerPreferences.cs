@@ -55,14 +55,11 @@ public static class PlayerPreferences
         }
         else
         {
-            unlockedCars = new bool[numberOfCars];
-            // unlockedCars is rebuilt here on every run, with only car 0 unlocked.
-            for (int i = 0; i < numberOfCars; i++) unlockedCars[i] = false;
+            unlockedCars = PlayerPrefsX.GetBoolArray("uc", false, numberOfCars);
             unlockedCars[0] = true;
             score = 0;
             selectedCar = 0;
 
-            //unlockedCars ... niekorzysta z prefsow zapisuje sie na stale
             score = PlayerPrefs.GetInt("s");
             selectedCar = PlayerPrefs.GetInt("sc");
             carPaints = PlayerPrefsX.GetIntArray("cp");
@@ -108,11 +105,12 @@ public static class PlayerPreferences
     }
 
 	/// <summary>
-	/// Saves score, selected car and the part arrays. Coins and addon unlocks are written at once
-	/// by their own setters; unlockedCars is not saved here.
+	/// Saves score, the unlocked and selected cars and the part arrays. Coins and addon unlocks are
+	/// written at once by their own setters.
 	/// </summary>
 	public static void SavePreferences()
 	{
+        PlayerPrefsX.SetBoolArray("uc", unlockedCars);
         PlayerPrefs.SetInt("s", score);
         PlayerPrefs.SetInt("sc", selectedCar);
         PlayerPrefsX.SetIntArray("cp", carPaints);

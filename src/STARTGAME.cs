@@ -15,6 +15,7 @@ public class STARTGAME : MenuButton
 	public override void OnTouch ()
 	{
 		GameMode = mode;
+		GameAborted = false;
 
 		if (mode == GAME_MODES.SINGLE_PLAYER)
 			Application.LoadLevel("scigalka lm");

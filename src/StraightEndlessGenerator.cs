@@ -8,12 +8,12 @@ public class StraightEndlessGenerator : MonoBehaviour
 {
 	public static int numberOfTracks = 4;
 	public static float trackWidth = 1f;
-	/// <summary>Where the rearmost piece starts; 0 when a race starts.</summary>
+	/// <summary>The middle of the rearmost piece; 0 when a race starts.</summary>
 	public static float currentNodePosition;
 	/// <summary>Raised each time the generator has passed through its whole list of pieces.</summary>
 	public static event System.Action OnGenerationListEOL;
 
-	/// <summary>The road pieces, rearmost first, each segmentLength long.</summary>
+	/// <summary>The road pieces, rearmost first, each segmentLength long and centred on its position.</summary>
 	public Transform[] segments;
 	public float segmentLength = 20f;
 

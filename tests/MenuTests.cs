@@ -35,8 +35,12 @@ public class MenuTests
 		Play.Run("tap StoreBack", "seconds 1");
 		Assert.Equal(0, menu.currentId);
 		Assert.True(Play.Find<Renderer>("MoreGamesArt").enabled);
-		Play.Run("send MainMenuManager GoToStore", "send MainMenuManager ChangeMenu 6", "seconds 1", "key Escape");
+		PlayerPrefsX.SetBool("spo;0;;1", false);
+		PlayerPreferences.spoilers[0] = 0;
+		Play.Run("send MainMenuManager GoToStore", "send MainMenuManager ChangeMenu 6", "seconds 1", "tap SpoilerNext", "key Escape");
 		Assert.Equal(2, menu.currentId);
+		Assert.True(Play.Find("Spoiler0").activeSelf);
+		Assert.Equal(0, ItemSelector.price);
 		Assert.False(EngineHost.QuitRequested);
 		Play.Run("key Escape", "key Escape");
 		Assert.True(EngineHost.QuitRequested);
@@ -151,6 +155,7 @@ public class MenuTests
 		PlayerPreferences.UnlockAddon("bump", 2, 1);
 		PlayerPreferences.bumpers[2] = 1;
 		Play.Menu();
+		Assert.Equal(2, CarInMainMenu.instance.currenCar);
 		Play.Run("tap StartSinglePlayer", "frames 2");
 		Assert.Equal("scigalka lm", EngineHost.CurrentScene);
 		CarBehaviour bus = SingletonBehaviour<GameManager>.instance.playerCarBehaviour;
@@ -244,10 +249,16 @@ public class MenuTests
 		Assert.True(PlayerPreferences.unlockedCars[0]);
 		Assert.True(PlayerPreferences.IsAddonUnlocked("neo", 3, 0));
 		string data = Path.Combine(Path.GetTempPath(), "busrace-restart-" + System.Guid.NewGuid().ToString("N"));
-		string first = Example(data, "frames 2", "send MainMenuManager ChangeMenu 5", "seconds 1", "tap PaintNext", "inspect Bus0");
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "prefs.txt"), "coinz=1500\n");
+		string first = Example(data, "frames 2", "send MainMenuManager ChangeMenu 1", "seconds 1", "tap CarNext", "tap CarBuyPanel",
+			"send MainMenuManager ChangeMenu 5", "seconds 1", "tap PaintNext", "inspect Bus1");
 		Assert.Contains("currentCarpaint = 1", first);
-		string second = Example(data, "frames 2", "inspect Bus0");
+		string second = Example(data, "frames 2", "inspect Bus1", "send MainMenuManager ChangeMenu 1", "seconds 1", "tap CarNext", "tap CarPrev", "show",
+			"send MainMenuManager ChangeMenu 0", "seconds 1", "tap StartSinglePlayer", "frames 2", "inspect GameManager");
 		Assert.Contains("currentCarpaint = 1", second);
+		Assert.Contains("text CarPrice: 0", second);
+		Assert.Contains("playerTransform = Bus1", second);
 		Assert.Contains("fr=0", File.ReadAllText(Path.Combine(data, "prefs.txt")));
 		Directory.Delete(data, true);
 	}

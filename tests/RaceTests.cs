@@ -115,24 +115,41 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void J5AHeadOnHitInTheOncomingLanesIsFatalAndLeavingTheRoadSlows ()
+	public void J5AHeadOnHitInTheOncomingLanesIsFatal ()
 	{
 		GameManager game = Play.Race();
 		Play.Run("seconds 2", "send TurnLeft OnPress true", "send TurnLeft OnPress true", "seconds 1");
 		Play.Find("Traffic3").transform.position = new Vector3(StraightEndlessGenerator.TrackX(0), 0f, Bus.transform.position.z + 2f);
 		Play.Run("seconds 0.5");
 		Assert.Equal(0f, game.playerHP);
-
-		Play.Race();
-		Play.Run("seconds 1");
-		Bus.transform.position = new Vector3(-2.5f, 0f, Bus.transform.position.z);
-		Play.Run("frames 2");
-		Assert.True(Bus.speedMultipler < 0.2f);
 	}
 
 	[Fact]
-	public void J6AtZeroHpTheRaceEndsSavingScoreHiScoresAndGold ()
+	public void J5TheTruckMovingAcrossIntoLaneThreePushesTheBusOffTheRoadWhichSlowsIt ()
 	{
+		GameManager game = Play.Race();
+		game.coinTruckBehaviour.laneChangeInterval = 3f;
+		Play.Run("seconds 1.5", "send TurnRight OnPress true", "seconds 1");
+		Beside(game.coinTruckBehaviour.transform, 0f, 30);
+		float slowest = 1f, widest = 0f;
+		for (int i = 0; i < 60; i++)
+		{
+			Play.Run("frames 1");
+			slowest = System.Math.Min(slowest, Bus.speedMultipler);
+			widest = System.Math.Max(widest, Bus.transform.position.x);
+		}
+		Assert.Equal(3, game.coinTruckBehaviour.currentTrack);
+		Assert.True(widest > 2f);
+		Assert.True(slowest < 0.2f);
+		Play.Run("seconds 1.5");
+		Assert.Equal(3, Bus.currentTrack);
+		Assert.Equal(1.5f, Bus.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void J6AtZeroHpTheRaceEndsSavingTheScoreAtTheCrashHiScoresAndGold ()
+	{
+		PlayerPreferences.SetHiScores(new[] { 5000, 2, 1 });
 		EventDispatcherMainMenu.summary = 1;
 		GameManager game = Play.Race();
 		Play.Run("seconds 1");
@@ -141,46 +158,38 @@ public class RaceTests
 		int gold = PlayerPreferences.coins;
 		Bus.Damage(Mathf.PI);
 		Play.Run("frames 1");
+		string shown = Play.Find<UILabel>("ScoreLabel").text;
 		Assert.True(Play.Find<AudioSource>("FinalCrash").isPlaying);
 		Assert.False(Play.Find<AudioSource>("BeatRed").isPlaying && Play.Find<AudioSource>("BeatRed").volume > 0f);
 		Play.Run("seconds 1.5");
+		Assert.Equal(shown, Play.Find<UILabel>("ScoreLabel").text);
 		Assert.Equal("scigalka lm", EngineHost.CurrentScene);
 		Play.Run("seconds 1");
 		Assert.Equal("menju", EngineHost.CurrentScene);
 		Assert.Equal(3, MainMenuManager.instance.currentId);
-		Assert.Equal(game.score, PlayerPreferences.lastScore);
-		Assert.Contains(game.score, PlayerPreferences.GetHiScores());
+		Assert.Equal(shown, "Score: " + PlayerPreferences.lastScore);
+		Assert.Equal(new[] { 5000, PlayerPreferences.lastScore, 2 }, PlayerPreferences.GetHiScores());
 		Assert.Equal(gold + 60, PlayerPreferences.coins);
-	}
-
-	[Fact]
-	public void HiScoresKeepTheThreeHighestFirst ()
-	{
-		PlayerPreferences.SetHiScores(new[] { 50, 20, 10 });
-		GameManager game = Play.Race();
-		Play.Run("seconds 3");
-		Bus.Damage(Mathf.PI);
-		Play.Run("seconds 2.5");
-		Assert.Equal(new[] { 50, PlayerPreferences.lastScore, 20 }, PlayerPreferences.GetHiScores());
 	}
 
 	[Fact]
 	public void J7RammingTheTruckWrecksItForGoldAndSendsTheNext ()
 	{
 		GameManager game = Play.Race();
-		Play.Run("seconds 2");
+		Play.Run("seconds 1.5");
 		Transform truck = game.coinTruckBehaviour.transform;
 		float farBeat = BusBeatManager.instance.busBeats.Max(a => a.volume);
-		Play.Run("send TurnLeft OnPress true");
-		Beside(truck, 0.2f, 20);
-		Assert.Equal(0.3f, game.coinTruckBehaviour.hitPoints, 3);
-		Assert.Equal(0.3f, Play.Find<UISprite>("TruckBar").fillAmount, 3);
+		Play.Run("send Turbo OnPress true", "seconds 0.6", "send Turbo OnPress false");
+		Assert.Equal(0.5f, game.coinTruckBehaviour.hitPoints, 3);
+		Assert.Equal(Mathf.PI, game.playerHP);
+		Assert.Equal(0.5f, Play.Find<UISprite>("TruckBar").fillAmount, 3);
 		Assert.Contains(Play.Find("CarSounds").GetComponentsInChildren<AudioSource>(), a => a.name.StartsWith("TruckHit") && a.isPlaying);
+
+		Play.Run("send TurnRight OnPress true", "seconds 1", "send TurnLeft OnPress true");
+		Beside(truck, 0.2f, 1);
 		float nearBeat = BusBeatManager.instance.busBeats.Max(a => a.volume);
 		Assert.True(nearBeat > farBeat && farBeat > 0.5f);
-
-		Play.Run("seconds 0.5", "send TurnLeft OnPress true");
-		Beside(truck, 0.2f, 20);
+		Play.Run("frames 10");
 		Assert.Equal(2, SingletonBehaviour<MobManager>.instance.truckNo);
 		Assert.Equal(1f, game.coinTruckBehaviour.hitPoints);
 		Assert.Equal(50, game.coins);
@@ -193,19 +202,34 @@ public class RaceTests
 	public void TruckHitsWeakenWithTheTruckNumberGrowWithTheBumperAndTheRearNeverWrecks ()
 	{
 		GameManager game = Play.Race();
-		Play.Run("seconds 2");
+		Play.Run("seconds 1.5");
 		SingletonBehaviour<MobManager>.instance.truckNo = 3;
 		Transform truck = game.coinTruckBehaviour.transform;
-		Play.Run("send TurnLeft OnPress true");
-		Beside(truck, 0.2f, 20);
-		Assert.Equal(1f - (0.4f - 0.05f * 3 + Bus.GetComponent<CarAddons>().currentBumper * 0.2f), game.coinTruckBehaviour.hitPoints, 3);
-
 		game.coinTruckBehaviour.hitPoints = 0.05f;
-		game.coinTruckBehaviour.currentTrack = Bus.currentTrack;
-		Play.Run("seconds 1");
 		Beside(truck, 2f, 3);
 		Assert.Equal(0.03f, game.coinTruckBehaviour.hitPoints, 3);
+
+		game.coinTruckBehaviour.hitPoints = 1f;
+		Play.Run("seconds 1", "send TurnRight OnPress true", "seconds 1", "send TurnLeft OnPress true");
+		Beside(truck, 0.2f, 20);
+		Assert.Equal(1f - (0.4f - 0.05f * 3 + Bus.GetComponent<CarAddons>().currentBumper * 0.2f), game.coinTruckBehaviour.hitPoints, 3);
 		Assert.Equal(3, SingletonBehaviour<MobManager>.instance.truckNo);
+	}
+
+	[Fact]
+	public void TheTruckKeepsToLanesTwoAndThreeAndMovesAcrossNowAndThen ()
+	{
+		CoinTruckBehaviour truck = Play.Race().coinTruckBehaviour;
+		int changes = 0, lane = truck.currentTrack;
+		for (int i = 0; i < 30 * 6; i++)
+		{
+			Play.Run("frames 10");
+			Assert.InRange(truck.currentTrack, 2, 3);
+			Assert.InRange(truck.transform.position.x, 0.5f, 1.5f);
+			if (truck.currentTrack != lane) changes++;
+			lane = truck.currentTrack;
+		}
+		Assert.True(changes >= 2);
 	}
 
 	[Fact]
@@ -228,7 +252,6 @@ public class RaceTests
 		Assert.Equal("menju", EngineHost.CurrentScene);
 		Assert.Equal(0, PlayerPreferences.lastScore);
 		Assert.Equal(1f, Time.timeScale);
-		STARTGAME.GameAborted = false;
 	}
 
 	[Fact]

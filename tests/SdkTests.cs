@@ -37,7 +37,9 @@ public class SdkTests
 	public void J18TheUnlockAllPromoIsAnsweredUnpaidHereAndUnlocksWhenPaid ()
 	{
 		RelockBus0();
+		PlayerPrefs.SetInt("sf-vg-NoAdsUnlockAll", 1);
 		Play.Menu();
+		Assert.True(Play.Find<BoxCollider>("BuyUnlockAll").enabled);
 		Play.Run("tap BuyUnlockAll");
 		Assert.True(Promo.isOn);
 		Assert.Contains("answered unpaid", Play.Run("click Buy"));
@@ -54,6 +56,7 @@ public class SdkTests
 		Assert.False(Play.Find<BoxCollider>("BuyUnlockAll").enabled);
 		Assert.False(Play.Find<Renderer>("EarnCoinsArt").enabled);
 		Unibiller.SetPaidInStore("NoAdsUnlockAll", false);
+		PlayerPrefs.SetInt("sf-vg-NoAdsUnlockAll", 0);
 		RelockBus0();
 	}
 
@@ -90,6 +93,8 @@ public class SdkTests
 	[Fact]
 	public void J21MultiplayerRacesThroughSkillzAndReportsTheScoreOrTheAbort ()
 	{
+		Play.Race();
+		Play.Run("send Pause OnPress true", "send GUIController MainMenu", "frames 2");
 		Play.Menu();
 		Play.Run("send MainMenuManager ChangeMenu 4", "seconds 1", "tap StartMultiplayer", "frames 3");
 		Assert.Equal("scigalka lm", EngineHost.CurrentScene);

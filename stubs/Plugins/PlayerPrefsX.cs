@@ -32,4 +32,15 @@ public static class PlayerPrefsX
 	{
 		PlayerPrefs.SetString(key, string.Join(",", values));
 	}
+
+	/// <summary>The stored array padded with defaultValue to at least size entries.</summary>
+	public static bool[] GetBoolArray (string key, bool defaultValue, int size)
+	{
+		return GetIntArray(key, defaultValue ? 1 : 0, size).Select(i => i == 1).ToArray();
+	}
+
+	public static void SetBoolArray (string key, bool[] values)
+	{
+		SetIntArray(key, values.Select(b => b ? 1 : 0).ToArray());
+	}
 }

@@ -10,11 +10,15 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float startedAt;
+
+		/// <summary>A sound that doesn't loop stops when its clip ends; the blank placeholder clips last a second.</summary>
+		public bool isPlaying { get { return playing && (loop || Time.realTime - startedAt < 1f); } }
 
 		internal override void EngineAwake () { if (playOnAwake) Play(); }
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
+		public void Play () { playing = true; startedAt = Time.realTime; }
+		public void Stop () { playing = false; }
 	}
 
 	public class Material : Object

@@ -303,6 +303,7 @@ namespace UnityEngine
 		{
 			frameStartPhase = ++phase;
 			RunStarts();
+			Time.realTime += Time.unscaledDeltaTime;
 			Time.frameDelta = Time.unscaledDeltaTime * Time.timeScale;
 			Time.frameTime += Time.frameDelta;
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.frameTime + 1e-5f)

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float frameTime, frameDelta, fixedTime, levelLoadTime;
+		internal static float frameTime, frameDelta, fixedTime, levelLoadTime, realTime;
 		internal static bool inFixedStep;
 
 		public static float timeScale = 1f;
@@ -149,11 +149,13 @@ namespace UnityEngine
 			click = null;
 		}
 
-		/// <summary>Draws the button; true in the OnGUI where the host's click falls inside it.</summary>
+		/// <summary>Draws the button; true for the first button drawn under the host's click, which it uses up.</summary>
 		public static bool Button (Rect rect, string text)
 		{
 			drawn.Add(new KeyValuePair<Rect, string>(rect, "[" + text + "]"));
-			return click.HasValue && rect.Contains(click.Value);
+			if (!click.HasValue || !rect.Contains(click.Value)) return false;
+			click = null;
+			return true;
 		}
 
 		public static void Label (Rect rect, string text) { drawn.Add(new KeyValuePair<Rect, string>(rect, text)); }

@@ -134,7 +134,7 @@ public class Sparrow : MonoBehaviour
 	}
 }
 
-/// <summary>A good sold through the biller; its quantity is the biller's count plus goods rewarded.</summary>
+/// <summary>A good sold through the biller; its quantity is the biller's count, plus goods rewarded for a consumable.</summary>
 public class SfVirtualGood
 {
 	internal const string rewardKey = "sf-vg-";
@@ -151,7 +151,8 @@ public class SfVirtualGood
 
 	public int GetQuantity ()
 	{
-		return biller.GetPurchaseCount(id) + PlayerPrefs.GetInt(rewardKey + id);
+		bool consumable = SfLibBillerManager._purchases.Any(p => p._id == id && p._consumable);
+		return biller.GetPurchaseCount(id) + (consumable ? PlayerPrefs.GetInt(rewardKey + id) : 0);
 	}
 }
 
