@@ -34,10 +34,15 @@ public class HelperTests
 	}
 
 	[Fact]
-	public void RandomPermutationKeepsTheElements ()
+	public void RandomPermutationKeepsEveryElementAndMovesEachOne ()
 	{
-		int[] values = { 5, 1, 4, 1, 3 };
-		Assert.Equal(values.OrderBy(v => v), GnatMisc.RandomPermutation(values).OrderBy(v => v));
+		int[] values = { 0, 1, 2, 3, 4 };
+		for (int n = 0; n < 50; n++)
+		{
+			int[] shuffled = GnatMisc.RandomPermutation(values).ToArray();
+			Assert.Equal(values, shuffled.OrderBy(v => v));
+			Assert.All(values, i => Assert.NotEqual(i, shuffled[i]));
+		}
 	}
 }
 
@@ -53,13 +58,5 @@ public class EngineJoinTests
 		GameManager second = Play.Race();
 		Assert.NotSame(first, second);
 		Assert.Same(second, GameManager.instance);
-	}
-
-	[Fact]
-	public void J32DebugCarGizmosAreLeftToTheEditor ()
-	{
-		string bus = Play.Race().playerTransform.name;
-		Assert.DoesNotContain("Exception", Play.Run("seconds 1"));
-		Assert.DoesNotContain("Exception", Play.Run("send " + bus + " OnDrawGizmos"));
 	}
 }

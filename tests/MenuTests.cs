@@ -6,8 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static CarAddons Garage { get { return CarInMainMenu.instance.carAddonsForCurrentCar; } }
-
 	/// <summary>A touchable that counts what the input manager sends it.</summary>
 	class Probe : Touchable
 	{
@@ -66,6 +64,7 @@ public class MenuTests
 	public void J12TheGarageShowsALockedPartWithItsPriceButKeepsTheOwnedOne ()
 	{
 		PlayerPrefsX.SetBool("spo;0;;1", false);
+		PlayerPrefsX.SetBool("spo;0;;2", true);
 		PlayerPreferences.spoilers[0] = 0;
 		Play.Menu();
 		Play.Run("send MainMenuManager ChangeMenu 6", "seconds 1", "tap SpoilerNext");
@@ -77,27 +76,14 @@ public class MenuTests
 		Assert.Equal(0, PlayerPreferences.spoilers[0]);
 		Play.Run("tap SpoilerPrev");
 		Assert.Equal("I have this spoiler", Play.Find<TextMesh>("SpoilerHave").text);
-		Play.Run("tap SpoilerNext", "tap SpoilerBack", "seconds 1");
-		Assert.True(Play.Find("Spoiler0").activeSelf);
+		Play.Run("tap SpoilerPrev");
+		Assert.Equal(2, PlayerPreferences.spoilers[0]);
+		Assert.Equal(0, ItemSelector.price);
+		Play.Run("tap SpoilerPrev", "tap SpoilerBack", "seconds 1");
+		Assert.True(Play.Find("Spoiler2").activeSelf);
 		Assert.False(Play.Find("SpoilerBuyPanel").activeSelf);
-	}
-
-	[Fact]
-	public void SelectorsWrapAroundAndPriceOnlyLockedParts ()
-	{
-		PlayerPrefsX.SetBool("rim;0;;1", false);
-		PlayerPrefsX.SetBool("rim;0;;2", true);
-		PlayerPreferences.rims[0] = 0;
-		Play.Menu();
-		Play.Run("send MainMenuManager ChangeMenu 9", "seconds 1", "tap RimsPrev");
-		Assert.Equal(2, Garage.currentRims);
-		Assert.Equal(0, ItemSelector.price);
-		Play.Run("tap RimsNext");
-		Assert.Equal(0, Garage.currentRims);
-		Play.Run("tap RimsNext");
-		Assert.Equal(250, ItemSelector.price);
-		Play.Run("tap RimsBack");
-		Assert.Equal(0, ItemSelector.price);
+		PlayerPreferences.spoilers[0] = 0;
+		PlayerPrefsX.SetBool("spo;0;;2", false);
 	}
 
 	[Fact]

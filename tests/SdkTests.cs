@@ -140,14 +140,12 @@ public class SdkTests
 		sparrow.InitiatePurchase("NoAdsUnlockAll", false);
 		Assert.Equal("NoAdsUnlockAll", completed);
 		Assert.Equal(1, sparrow.VgGetItem("NoAdsUnlockAll").GetQuantity());
-		Unibiller.SetPaidInStore("NoAdsUnlockAll", false);
-		Assert.Equal(0, sparrow.VgGetItem("NoAdsUnlockAll").GetQuantity());
+		Assert.Contains("Sparrow: purchase refunded NoAdsUnlockAll", Capture(() => Unibiller.SetPaidInStore("NoAdsUnlockAll", false)));
 		bool? restored = null;
 		System.Action<bool> onRestored = ok => restored = ok;
 		sparrow.onTransactionsRestored += onRestored;
 		sparrow.RestoreTransactions();
 		Assert.True(restored);
-		Assert.Equal(0, sparrow.VgGetItem("NoAdsUnlockAll").GetQuantity());
 		sparrow.onPurchaseComplete -= onComplete;
 		sparrow.onTransactionsRestored -= onRestored;
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Skidmarks plug-in script (a skid-mark mesh renderer): keeps the marks a renderer would draw.
+// Stand-in for the Skidmarks plug-in script (a skid-mark mesh renderer): counts the marks a renderer would draw.
 using UnityEngine;
 
 public class Skidmarks : MonoBehaviour
@@ -7,22 +7,12 @@ public class Skidmarks : MonoBehaviour
 	/// <summary>How many marks are kept now.</summary>
 	public int markCount;
 
-	struct Mark
-	{
-		public Vector3 pos, normal;
-		public float intensity, width;
-		public int lastIndex;
-	}
-
-	Mark[] marks;
 	int next;
 
-	/// <summary>Adds a mark joined to lastIndex (-1 starts a new strip) in a ring buffer and returns its index.</summary>
+	/// <summary>Takes the next slot of a ring of maxMarks and returns it; a renderer would join the mark to lastIndex (-1 starts a strip).</summary>
 	public int AddSkidMark (Vector3 pos, Vector3 normal, float intensity, float width, int lastIndex)
 	{
-		if (marks == null) marks = new Mark[maxMarks];
 		int index = next;
-		marks[index] = new Mark { pos = pos, normal = normal, intensity = Mathf.Clamp01(intensity), width = width, lastIndex = lastIndex };
 		next = (next + 1) % maxMarks;
 		if (markCount < maxMarks) markCount++;
 		return index;

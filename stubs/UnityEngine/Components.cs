@@ -114,8 +114,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
+		public void Play () { }
 	}
 
 	public class TextAsset : Object
@@ -162,7 +161,7 @@ namespace UnityEngine
 		public static implicit operator LayerMask (int v) { return new LayerMask { value = v }; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -171,7 +170,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public struct ContactPoint
 	{

@@ -42,8 +42,6 @@ namespace UnityEngine
 			return (Object[])array;
 		}
 
-		public static Object Instantiate (Object original) { return Engine.Copy(original); }
-
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
 			Object copy = Engine.Copy(original);
@@ -171,14 +169,11 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		public Component GetComponent (Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T> () { return owner.GetComponent<T>(); }
 		public T GetComponentInChildren<T> () { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage (string methodName, object value = null) { owner.SendMessage(methodName, value); }
 		public void BroadcastMessage (string methodName, object value = null) { owner.BroadcastMessage(methodName, value); }
 
-		public AudioSource audio { get { return owner.audio; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider collider { get { return owner.collider; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
