@@ -40,11 +40,10 @@ public static class Scenes
 		return box;
 	}
 
-	static AudioSource Sound (string name, Transform parent, bool playOnAwake = false, bool loop = false)
+	static AudioSource Sound (string name, Transform parent)
 	{
 		AudioSource source = Add<AudioSource>(Obj(name, Vector3.zero, parent));
-		source.playOnAwake = playOnAwake;
-		source.loop = loop;
+		source.playOnAwake = false;
 		return source;
 	}
 
@@ -116,7 +115,7 @@ public static class Scenes
 		addons.bumpers = Parts("Bumper", go.transform, new[] { 0, 400, 800 });
 		addons.neons = Parts("Neon", go.transform, new[] { 0, 200, 500 });
 		addons.rims = Parts("Rims", go.transform, new[] { 0, 250, 500 });
-		Add<Rigidbody>(go).isKinematic = true;
+		Add<Rigidbody>(go);
 		Box(go, new Vector3(0.6f, 0.5f, 1.6f), new Vector3(0f, 0.25f, 0f));
 		AudioSource engine = Add<AudioSource>(go);
 		engine.loop = true;
@@ -374,7 +373,7 @@ public static class Scenes
 
 		GameObject bomb = Obj("Bomb", new Vector3(StraightEndlessGenerator.TrackX(0), 0f, 5f), road.segments[4]);
 		Add<BombBehaviour>(bomb);
-		Add<Rigidbody>(bomb).isKinematic = true;
+		Add<Rigidbody>(bomb);
 		Box(Obj("barrel", Vector3.zero, bomb.transform), new Vector3(0.4f, 0.4f, 0.4f), new Vector3(0f, 0.2f, 0f));
 		Add<ParticleSystem>(Obj("particle", Vector3.zero, bomb.transform));
 	}

@@ -22,12 +22,18 @@ public static class Play
 
 	public static string Run (params string[] commands)
 	{
+		return Capture(() => { foreach (string command in commands) Commands.Run(command); });
+	}
+
+	/// <summary>What the action printed.</summary>
+	public static string Capture (Action action)
+	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		try
 		{
-			foreach (string command in commands) Commands.Run(command);
+			action();
 		}
 		finally
 		{

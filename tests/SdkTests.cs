@@ -140,7 +140,7 @@ public class SdkTests
 		sparrow.InitiatePurchase("NoAdsUnlockAll", false);
 		Assert.Equal("NoAdsUnlockAll", completed);
 		Assert.Equal(1, sparrow.VgGetItem("NoAdsUnlockAll").GetQuantity());
-		Assert.Contains("Sparrow: purchase refunded NoAdsUnlockAll", Capture(() => Unibiller.SetPaidInStore("NoAdsUnlockAll", false)));
+		Assert.Contains("Sparrow: purchase refunded NoAdsUnlockAll", Play.Capture(() => Unibiller.SetPaidInStore("NoAdsUnlockAll", false)));
 		bool? restored = null;
 		System.Action<bool> onRestored = ok => restored = ok;
 		sparrow.onTransactionsRestored += onRestored;
@@ -160,9 +160,9 @@ public class SdkTests
 		Assert.True(biller.DoInitialise());
 
 		OpenIAB.serviceAvailable = false;
-		Assert.Contains("biller not supported", Capture(() => biller.DoInitiatePurchase("NoAdsUnlockAll")));
+		Assert.Contains("biller not supported", Play.Capture(() => biller.DoInitiatePurchase("NoAdsUnlockAll")));
 		OpenIAB.serviceAvailable = true;
-		string log = Capture(() => biller.DoInitiatePurchase("NoAdsUnlockAll"));
+		string log = Play.Capture(() => biller.DoInitiatePurchase("NoAdsUnlockAll"));
 		Assert.Contains("Purchase failed", log);
 		Assert.Contains("Query succceded", log);
 		Assert.Equal(0, biller.GetPurchaseCount("NoAdsUnlockAll"));
@@ -171,28 +171,18 @@ public class SdkTests
 		OpenIAB.SetPaidInStore("com.sparrow.test.consumable1", true);
 		Assert.True(biller.DoInitiatePurchase("NoAdsUnlockAll"));
 		Assert.Equal(1, biller.GetPurchaseCount("NoAdsUnlockAll"));
-		Assert.Contains("Consume succeeded", Capture(() => biller.DoInitiatePurchase("com.sparrow.test.consumable1")));
+		Assert.Contains("Consume succeeded", Play.Capture(() => biller.DoInitiatePurchase("com.sparrow.test.consumable1")));
 		Assert.Equal(0, biller.GetPurchaseCount("com.sparrow.test.consumable1"));
 
-		Assert.Contains("transactions restored True", Capture(() => biller.DoRestoreTransactions()));
+		Assert.Contains("transactions restored True", Play.Capture(() => biller.DoRestoreTransactions()));
 		OpenIAB.serviceAvailable = false;
-		log = Capture(() => biller.DoRestoreTransactions());
+		log = Play.Capture(() => biller.DoRestoreTransactions());
 		Assert.Contains("transactions restored False", log);
 		Assert.Contains("Query failed", log);
 		Assert.True(biller.DoRestoreTransactions());
 		OpenIAB.serviceAvailable = true;
 		OpenIAB.SetPaidInStore("NoAdsUnlockAll", false);
 		OpenIAB.SetPaidInStore("com.sparrow.test.consumable1", false);
-	}
-
-	static string Capture (System.Action action)
-	{
-		System.IO.TextWriter console = System.Console.Out;
-		StringWriter output = new StringWriter();
-		System.Console.SetOut(output);
-		try { action(); }
-		finally { System.Console.SetOut(console); }
-		return output.ToString();
 	}
 
 	static SfAd Ad (SfAd.AdType type, SfAd.Rewards rewards, SfAd.CustomRewards custom, string vgUid = "", int vgAmount = 0)

@@ -79,7 +79,6 @@ namespace UnityEngine
 	/// <summary>Plain stand-in: bodies go where they are moved; collisions are reported, nothing is pushed.</summary>
 	public class Rigidbody : Component
 	{
-		public bool isKinematic;
 		public Vector3 velocity = Vector3.zero;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
