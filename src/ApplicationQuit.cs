@@ -3,7 +3,7 @@ using UnityEngine;
 public class ApplicationQuit : MenuButton {
 	bool iphone;
 	void Start () {
-	
+		base.Start();
 	}
 	
 	// Update is called once per frame

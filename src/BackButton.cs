@@ -4,6 +4,7 @@ public class BackButton : MenuButton
 {
 	void Start ()
 	{
+		base.Start();
 	}
 	
 	void Update ()

@@ -16,7 +16,7 @@ public class BuPanel : MenuButton
 	
     void Start () 
 	{
-		
+		base.Start();
 	}
 	
 	// Update is called once per frame

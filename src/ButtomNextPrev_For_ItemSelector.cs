@@ -6,7 +6,7 @@ public class ButtomNextPrev_For_ItemSelector : MenuButton
 	
 	// Use this for initialization
 	void Start () {
-		
+		base.Start();
 	}
 	
 	// Update is called once per frame

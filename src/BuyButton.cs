@@ -13,6 +13,7 @@ public class BuyButton : MenuButton
 	
 	void Start ()
 	{	
+		base.Start();
 		UpdateVisibility();
 	}
 	

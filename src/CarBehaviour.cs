@@ -223,11 +223,11 @@ public class CarBehaviour : MonoBehaviour
 		shadowRotation.z = shadowStartRotation.z;
 		shadow.rotation = Quaternion.Euler(shadowRotation);
 
-		// Boost drains nitro every fixed step. Once it reaches 0, turbo is forced off for 0.5 s
+		// Boost drains nitro every fixed step. Once it reaches 0, turbo is forced off once for 0.5 s
 		// and braking stays disabled until the multiplier drops back to 1 or below.
 		if (speedMultipler > 1f)
 		{
-			if (nitro == 0f)
+			if (nitro == 0f && !brakingDisabled)
 			{
 				StopTurbo();
 				CutTurboFor(0.5f);

@@ -14,6 +14,7 @@ public class EarnCoinsButton : MenuButton
 	
 	void Start ()
 	{
+		base.Start();
 	}
 
 	/// <summary>

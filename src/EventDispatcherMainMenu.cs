@@ -29,7 +29,8 @@ public class EventDispatcherMainMenu : MonoBehaviour {
 	}
 	
 	public static void OnUpdate(int id) {
-        EventUpdate(id);
+		if(EventUpdate != null)
+        	EventUpdate(id);
     }
     
     /// <summary>
@@ -37,7 +38,7 @@ public class EventDispatcherMainMenu : MonoBehaviour {
     /// call; previousID starts at -1.
     /// </summary>
     public static void OnShow(int id) {
-        Hide(previousID);
+        OnHide(previousID);
 		
 		if(Show != null) {
         	OnUpdate(id);

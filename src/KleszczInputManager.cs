@@ -318,8 +318,7 @@ public class KleszczInputManager : MonoBehaviour
 					
 					RaycastHit hit = new RaycastHit();
 					// Only the nearest collider within 500 units on the layermask is hit; a hit
-					// object without a Touchable puts null in the array, and the callers then read
-					// null.Locked.
+					// object without a Touchable gives an empty array.
 					if(Physics.Raycast(ray, out hit, 500.0f, layermask) == true)
 					{
 					
@@ -331,7 +330,10 @@ public class KleszczInputManager : MonoBehaviour
 						ret = go.GetComponent<Touchable>();
 						
 						//if it is enable, add to array
-						touchables[0] = ret;
+						if(ret != null)
+							touchables[0] = ret;
+						else
+							touchables = new Touchable[0];
 					}
 					else
 					{

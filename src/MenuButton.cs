@@ -34,10 +34,9 @@ public abstract class MenuButton : Touchable
 	public bool Marked { get; set; }
 	
 	/// <summary>
-	/// Private Start: subclasses that declare their own Start hide this one, so the mark is not
-	/// hidden and Init is not called for them.
+	/// Subclasses that declare their own Start call this one first.
 	/// </summary>
-	private void Start()
+	protected void Start()
 	{
 		//hide mark material
 		if(activeMesh != null)

@@ -9,6 +9,7 @@ public class MoreGameButton : MenuButton
 
 	void Start ()
 	{	
+		base.Start();
 	}
 	
 	void Update ()

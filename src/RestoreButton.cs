@@ -9,6 +9,7 @@ public class RestoreButton : MenuButton
 
 	void Start ()
 	{
+		base.Start();
 	}
 	
 	void Update ()

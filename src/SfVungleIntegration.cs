@@ -123,6 +123,10 @@ public class SfLibAdIntegrationVunglePrompt : SfLibAdIntegration
 					null);
 				fireShowDone(placement);
 			}
+			else
+			{
+				fireShowFailed(placement);
+			}
 		}
 	}
 	

@@ -25,7 +25,7 @@ public class TutorialThumb : MonoBehaviour {
 		
 		// One step per frame, so the duration depends on frame rate; alpha peaks at 1 when i is 90
 		// and is back at 0 at 180.
-		for(int i = 0; i < 270; i++)
+		for(int i = 0; i <= 180; i++)
 		{
             if (sprite != null) sprite.alpha = Mathf.Sin(Mathf.Deg2Rad * i);
             if (label != null) label.alpha = Mathf.Sin(Mathf.Deg2Rad * i);

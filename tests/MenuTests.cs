@@ -43,6 +43,14 @@ public class MenuTests
 		Play.Run("key Escape", "key Escape");
 		Assert.True(EngineHost.QuitRequested);
 		EngineHost.QuitRequested = false;
+
+		Play.Run("load empty");
+		int shown = -1;
+		EventDispatcherMainMenu.EventHandler show = id => shown = id;
+		EventDispatcherMainMenu.Show += show;
+		EventDispatcherMainMenu.OnShow(3);
+		EventDispatcherMainMenu.Show -= show;
+		Assert.Equal(3, shown);
 	}
 
 	[Fact]
@@ -208,6 +216,11 @@ public class MenuTests
 		Touch(centre, TouchPhase.Moved);
 		Touch(centre, TouchPhase.Ended);
 		Assert.Equal(new[] { 1, 2, 1 }, new[] { probe.touches, probe.holds, probe.ends });
+		GameObject wall = new GameObject("Wall");
+		wall.AddComponent<BoxCollider>().center = new Vector3(0f, 0f, 2f);
+		EngineHost.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Began });
+		Assert.DoesNotContain("Exception", Play.Run("frames 1"));
+		Object.Destroy(wall);
 
 		KleszczInputManager.ESwipeDirection swiped = KleszczInputManager.ESwipeDirection.NONE;
 		KleszczInputManager.Swipe = d => swiped = d;

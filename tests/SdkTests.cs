@@ -216,6 +216,8 @@ public class SdkTests
 		Ad(SfAd.AdType.Fullscreen, SfAd.Rewards.Custom, SfAd.CustomRewards.VG, "com.sparrow.test.consumable1", 2).ShowAd();
 		Play.Run("frames 1", "click Yes");
 		Assert.Equal(goods + 2, Sparrow.GetInstance().VgGetItem("com.sparrow.test.consumable1").GetQuantity());
+		Ad(SfAd.AdType.Fullscreen, SfAd.Rewards.Custom, SfAd.CustomRewards.VG, "no-such-good", 1).ShowAd();
+		Assert.False(SfAd.IsAdActive());
 
 		Sparrow.GetInstance().androidStore = Sparrow.AndroidStore.NokiaStore;
 		GameObject config = new GameObject("VungleOnNokia");

@@ -85,6 +85,12 @@ public abstract class SfLibAdIntegration
 	{
 		SfAd.ShowDone(placement);
 	}
+
+	protected void fireShowFailed (string placement)
+	{
+		Debug.Log("SfAd: show failed " + placement);
+		SfAd.ShowDone(placement);
+	}
 }
 
 public static class SfLibAdPlacementManager
